@@ -1,0 +1,65 @@
+using UnityEngine;
+using Xunit;
+
+// The tests share the stand-in's static scene: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each job through the example's scene, as the host joins the scripts.
+/// </summary>
+public class GameTests {
+    readonly Game game = new Game();
+
+    [Fact]
+    public void FlyableBrainReachesTargetOnBothAxes() {
+        game.Do("target 3 4");
+        game.Do("run 100");
+        var brain = game.bird.GetComponent<Brain>();
+        Assert.True(brain.inTarget);
+        Assert.InRange(brain.transform.position.x, 2.95f, 3.05f);
+        Assert.InRange(brain.transform.position.y, 3.95f, 4.05f);
+    }
+
+    [Fact]
+    public void GroundBrainKeepsItsFallAndTurnsToTarget() {
+        var brain = game.follower.GetComponent<folowerBrain>();
+        game.Do("run 10");
+        var body = game.follower.GetComponent<Rigidbody2D>();
+        Assert.Equal(5, body.velocity.x);
+        Assert.True(body.velocity.y < -1);
+        Assert.True(brain.facingRight);
+        Assert.True(brain.transform.localScale.x < 0);
+        Assert.Equal(5, game.follower.GetComponent<Animator>().GetFloat("Speed"));
+    }
+
+    [Fact]
+    public void FollowerStopsShortOfLeaderAndStaysWhileWithinMaxDistance() {
+        game.Do("run 100");
+        Assert.InRange(game.follower.transform.position.x, -1.55f, -1.45f);
+        game.player.transform.position = new Vector3(1, 0, 0);
+        game.Do("run 50");
+        Assert.InRange(game.follower.transform.position.x, -1.55f, -1.45f);
+        game.player.transform.position = new Vector3(6, 0, 0);
+        game.Do("run 100");
+        Assert.InRange(game.follower.transform.position.x, 4.45f, 4.55f);
+    }
+
+    [Fact]
+    public void TrackGrowsPaddedShrinksFromEndNeverBelowZero() {
+        game.Do("track 2");
+        game.track.TrackPoints[0] = new Vector2(1, 2);
+        game.Do("track 1");
+        Assert.Equal(new[] { new Vector2(1, 2), Vector2.zero, Vector2.zero }, game.track.TrackPoints);
+        game.Do("track -2");
+        Assert.Equal(new[] { new Vector2(1, 2) }, game.track.TrackPoints);
+        game.Do("track -5");
+        Assert.Single(game.track.TrackPoints);
+    }
+
+    [Fact]
+    public void CameraFollowsPlayerXKeepingItsY() {
+        game.player.transform.position = new Vector3(4, 0, 0);
+        game.Do("run 1");
+        Assert.Equal(new Vector3(4, 1, -10), game.camera.transform.position);
+    }
+}
