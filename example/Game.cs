@@ -2,13 +2,15 @@
 // runs the frames and reads typed commands, one a line, printing the scene's state after each.
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The example scene and its commands.
 /// </summary>
 public class Game {
-    public GameObject player, camera, follower, bird;
+    public GameObject player, camera, follower, bird, tv, ui;
     public TrackFollowerBrain track;
 
     public Game() {
@@ -18,7 +20,14 @@ public class Game {
         floor.AddComponent<Collider2D>().size = new Vector2(100, 1);
 
         player = Make("player", 0, 0);
+        player.tag = "player";
         Body(player);
+        player.AddComponent<Animator>();
+        var controller = player.AddComponent<PlayerController>();
+        controller.Speed = 5;
+        controller.JumpForce = 300;
+        controller.whatIsGround = 1 << floor.layer;
+        controller.groungCheck = Make("groundCheck", 0, -0.5f, player).transform;
 
         camera = Make("camera", 0, 1);
         camera.transform.position = new Vector3(0, 1, -10);
@@ -43,14 +52,31 @@ public class Game {
         flyer.active = true;
 
         track = Make("track", 0, 5).AddComponent<TrackFollowerBrain>();
+
+        tv = Make("tv", 8, 0.5f);
+        var screen = tv.AddComponent<Collider2D>();
+        screen.size = new Vector2(2, 2);
+        screen.isTrigger = true;
+        tv.AddComponent<Animator>();
+        ui = Make("tvui", 8, 2);
+        var tvController = tv.AddComponent<TvController>();
+        tvController.interact = ui.transform;
+        var interact = tv.AddComponent<Interact>();
+        interact.UInter = ui.transform;
+        MakeButton("activate", ui).onClick.AddListener(interact.Activate);
+        interact.onOff = MakeButton("onoff", ui);
+        interact.onOff.onClick.AddListener(tvController.TvToggle);
         Engine.Frame();
     }
 
-    static GameObject Make(string name, float x, float y) {
+    static GameObject Make(string name, float x, float y, GameObject parent = null) {
         var made = new GameObject(name);
         made.transform.position = new Vector3(x, y, 0);
+        made.transform.SetParent(parent?.transform);
         return made;
     }
+
+    static Button MakeButton(string name, GameObject parent) => Make(name, 0, 0, parent).AddComponent<Button>();
 
     static void Body(GameObject made) {
         made.AddComponent<Rigidbody2D>();
@@ -67,6 +93,10 @@ public class Game {
             case "run": frames = int.Parse(words[1]); break;
             case "target": bird.GetComponent<Brain>().setTarget(new Vector2(Number(words[1]), Number(words[2]))); break;
             case "track": track.addTrackPoint(int.Parse(words[1])); break;
+            case "key": Input.Press(Enum.Parse<KeyCode>(words[1], true)); break;
+            case "touch": Input.touches = new[] { new Touch { position = new Vector2(Number(words[1]), Number(words[2])), phase = Enum.Parse<TouchPhase>(words[3], true) } }; break;
+            case "lift": Input.touches = new Touch[0]; break;
+            case "click": Engine.objects.Select(o => o.GetComponent<Button>()).First(b => b && b.name == words[1]).Press(); break;
             default: return "unknown command: " + line;
         }
         for (int i = 0; i < frames; i++) {
@@ -80,8 +110,10 @@ public class Game {
     }
 
     public string State() {
-        return $"player {player.transform.position} | camera {camera.transform.position} | follower {follower.transform.position}"
-            + $" | bird {bird.transform.position} inTarget {bird.GetComponent<Brain>().inTarget} | track {track.TrackPoints.Length}";
+        var onOff = ui.GetComponentsInChildren<Button>(true).Last();
+        return $"player {player.transform.position} v {player.GetComponent<Rigidbody2D>().velocity} facing {(player.transform.localScale.x > 0 ? "right" : "left")} | camera {camera.transform.position} | follower {follower.transform.position}"
+            + $" | bird {bird.transform.position} inTarget {bird.GetComponent<Brain>().inTarget} | track {track.TrackPoints.Length}"
+            + $" | tv {(tv.GetComponent<TvController>().IsOn ? "on" : "off")} ui {(ui.activeSelf ? "shown" : "hidden")} onoff {(onOff.interactable ? "interactable" : "locked")}";
     }
 
     public static void Main() {

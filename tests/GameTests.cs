@@ -62,4 +62,63 @@ public class GameTests {
         game.Do("run 1");
         Assert.Equal(new Vector3(4, 1, -10), game.camera.transform.position);
     }
+
+    Rigidbody2D PlayerBody => game.player.GetComponent<Rigidbody2D>();
+
+    [Fact]
+    public void TouchInRightQuarterWalksRightAndLeftQuarterTurns() {
+        game.Do("touch 700 300 Began");
+        game.Do("run 10");
+        Assert.InRange(game.player.transform.position.x, 1, 1.2f);
+        Assert.Equal(1, game.player.GetComponent<Animator>().GetFloat("Speed"));
+        game.Do("touch 50 300 Moved");
+        Assert.Equal(-5, PlayerBody.velocity.x);
+        Assert.True(game.player.transform.localScale.x < 0);
+    }
+
+    [Fact]
+    public void SpaceJumpsOnlyWhenGrounded() {
+        game.Do("key space");
+        game.Do("run 10");
+        float rising = PlayerBody.velocity.y;
+        Assert.True(rising > 3);
+        game.Do("key space");
+        game.Do("run 1");
+        Assert.True(PlayerBody.velocity.y < rising);
+    }
+
+    [Fact]
+    public void UpwardSwipeJumps() {
+        game.Do("touch 400 100 Began");
+        Assert.Equal(0, PlayerBody.velocity.y);
+        game.Do("touch 400 300 Ended");
+        Assert.True(PlayerBody.velocity.y > 100);
+    }
+
+    [Fact]
+    public void TvUiShowsForPlayerAndOnOffWorksOnlyAfterActivate() {
+        var tvAnimator = game.tv.GetComponent<Animator>();
+        game.player.transform.position = new Vector3(8, 0, 0);
+        game.Do("run 1");
+        Assert.True(game.ui.activeSelf);
+        game.Do("click onoff");
+        Assert.False(tvAnimator.GetBool("TvIsOn"));
+        game.Do("click activate");
+        game.Do("click onoff");
+        Assert.True(tvAnimator.GetBool("TvIsOn"));
+        game.player.transform.position = new Vector3(12, 0, 0);
+        game.Do("run 2");
+        Assert.False(game.ui.activeSelf);
+        Assert.False(game.tv.GetComponent<Interact>().onOff.interactable);
+    }
+
+    [Fact]
+    public void TvInteractIgnoresColliderNotTaggedPlayer() {
+        game.follower.transform.position = new Vector3(8, 0, 0);
+        game.Do("run 1");
+        Assert.True(game.ui.activeSelf);
+        game.Do("run 1");
+        Assert.False(game.tv.GetComponent<Animator>().GetBool("IsActive"));
+        Assert.False(game.ui.activeSelf);
+    }
 }
