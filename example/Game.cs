@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// The example scene and its commands.
 /// </summary>
 public class Game {
-    public GameObject player, camera, follower, bird, tv, ui;
+    public GameObject player, camera, follower, bird, tv, ui, backpack, panel;
     public TrackFollowerBrain track;
 
     public Game() {
@@ -66,6 +66,24 @@ public class Game {
         MakeButton("activate", ui).onClick.AddListener(interact.Activate);
         interact.onOff = MakeButton("onoff", ui);
         interact.onOff.onClick.AddListener(tvController.TvToggle);
+
+        backpack = Make("backpack", -6, 8);
+        backpack.AddComponent<Rigidbody2D>().gravityScale = 0;
+        backpack.AddComponent<Animator>();
+        panel = Make("panel", 0, 8);
+        panel.AddComponent<Animator>();
+        panel.AddComponent<inventoryPanelController>().inventory = backpack.transform;
+        var entry = new GameObject("entry");
+        entry.AddComponent<RectTransform>();
+        entry.AddComponent<Image>();
+        entry.AddComponent<InventoryItem>();
+        entry.SetActive(false);
+        var inventory = backpack.AddComponent<Inventory>();
+        inventory.inventoryPanel = panel.transform;
+        inventory.inventoryItemPrefab = entry;
+        backpack.AddComponent<Button>().onClick.AddListener(inventory.onClick);
+        MakePickable("key", -8);
+        MakePickable("coin", -10);
         Engine.Frame();
     }
 
@@ -74,6 +92,18 @@ public class Game {
         made.transform.position = new Vector3(x, y, 0);
         made.transform.SetParent(parent?.transform);
         return made;
+    }
+
+    /// <summary>
+    /// A pickable with its sprite, and the backpack's Item that its button adds to the inventory.
+    /// </summary>
+    void MakePickable(string name, float x) {
+        var pickable = Make(name, x, 1);
+        pickable.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
+        Body(pickable);
+        var item = backpack.AddComponent<Item>();
+        item.item = pickable.AddComponent<Item>();
+        pickable.AddComponent<Button>().onClick.AddListener(item.onClick);
     }
 
     static Button MakeButton(string name, GameObject parent) => Make(name, 0, 0, parent).AddComponent<Button>();
@@ -113,7 +143,8 @@ public class Game {
         var onOff = ui.GetComponentsInChildren<Button>(true).Last();
         return $"player {player.transform.position} v {player.GetComponent<Rigidbody2D>().velocity} facing {(player.transform.localScale.x > 0 ? "right" : "left")} | camera {camera.transform.position} | follower {follower.transform.position}"
             + $" | bird {bird.transform.position} inTarget {bird.GetComponent<Brain>().inTarget} | track {track.TrackPoints.Length}"
-            + $" | tv {(tv.GetComponent<TvController>().IsOn ? "on" : "off")} ui {(ui.activeSelf ? "shown" : "hidden")} onoff {(onOff.interactable ? "interactable" : "locked")}";
+            + $" | tv {(tv.GetComponent<TvController>().IsOn ? "on" : "off")} ui {(ui.activeSelf ? "shown" : "hidden")} onoff {(onOff.interactable ? "interactable" : "locked")}"
+            + $" | entries [{string.Join(", ", panel.GetComponentsInChildren<InventoryItem>(true).Select(e => $"{e.name} {e.GetComponent<RectTransform>().anchorMax} {(e.gameObject.activeSelf ? "shown" : "hidden")}"))}]";
     }
 
     public static void Main() {

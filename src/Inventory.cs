@@ -50,6 +50,7 @@ public class Inventory : MonoBehaviour {
     public void onClick()
     {
         IsOpen = !IsOpen;
+        inventoryPanel.GetComponent<inventoryPanelController>().isOpen = IsOpen;
     }
 
     public void inventoryItemClic()

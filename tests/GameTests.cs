@@ -1,4 +1,6 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The tests share the stand-in's static scene: they run one at a time.
@@ -120,5 +122,30 @@ public class GameTests {
         game.Do("run 1");
         Assert.False(game.tv.GetComponent<Animator>().GetBool("IsActive"));
         Assert.False(game.ui.activeSelf);
+    }
+
+    [Fact]
+    public void ClickingItemsAddsEntriesNamedAfterThemRightToLeft() {
+        game.Do("click key");
+        game.Do("click coin");
+        var entries = game.panel.GetComponentsInChildren<InventoryItem>(true);
+        Assert.Equal(new[] { "key", "coin" }, entries.Select(e => e.name));
+        Assert.Equal(0.9, entries[0].GetComponent<RectTransform>().anchorMin.x, 3);
+        Assert.Equal(0.8, entries[1].GetComponent<RectTransform>().anchorMax.x, 3);
+        Assert.Same(Engine.objects.First(o => o.name == "coin").GetComponent<SpriteRenderer>().sprite, entries[1].GetComponent<Image>().sprite);
+    }
+
+    [Fact]
+    public void BackpackClickOpensPanelShowingEntriesAndClosesIt() {
+        game.Do("click key");
+        var entry = game.panel.GetComponentsInChildren<InventoryItem>(true)[0].gameObject;
+        Assert.False(entry.activeSelf);
+        game.Do("click backpack");
+        Assert.True(entry.activeSelf);
+        Assert.True(game.backpack.GetComponent<Animator>().GetBool("IsOpen"));
+        Assert.True(game.panel.GetComponent<Animator>().GetBool("IsOpen"));
+        game.Do("click backpack");
+        Assert.False(entry.activeSelf);
+        Assert.False(game.panel.GetComponent<Animator>().GetBool("IsOpen"));
     }
 }
