@@ -36,13 +36,13 @@ public class Game {
         follower = Make("follower", -5, 2);
         Body(follower);
         follower.AddComponent<Animator>();
-        var leader = follower.AddComponent<folowerBrain>();
-        leader.Target = player;
-        leader.MaxDistance = 3;
-        leader.FollowingDistance = 1.5f;
-        leader.speed = 5;
-        leader.active = true;
-        leader.Turnable = true;
+        var followerBrain = follower.AddComponent<folowerBrain>();
+        followerBrain.Target = player;
+        followerBrain.MaxDistance = 3;
+        followerBrain.FollowingDistance = 1.5f;
+        followerBrain.speed = 5;
+        followerBrain.active = true;
+        followerBrain.Turnable = true;
 
         bird = Make("bird", -3, 3);
         bird.AddComponent<Rigidbody2D>().gravityScale = 0;
@@ -140,10 +140,9 @@ public class Game {
     }
 
     public string State() {
-        var onOff = ui.GetComponentsInChildren<Button>(true).Last();
         return $"player {player.transform.position} v {player.GetComponent<Rigidbody2D>().velocity} facing {(player.transform.localScale.x > 0 ? "right" : "left")} | camera {camera.transform.position} | follower {follower.transform.position}"
             + $" | bird {bird.transform.position} inTarget {bird.GetComponent<Brain>().inTarget} | track {track.TrackPoints.Length}"
-            + $" | tv {(tv.GetComponent<TvController>().IsOn ? "on" : "off")} ui {(ui.activeSelf ? "shown" : "hidden")} onoff {(onOff.interactable ? "interactable" : "locked")}"
+            + $" | tv {(tv.GetComponent<TvController>().IsOn ? "on" : "off")} ui {(ui.activeSelf ? "shown" : "hidden")} onoff {(tv.GetComponent<Interact>().onOff.interactable ? "interactable" : "locked")}"
             + $" | entries [{string.Join(", ", panel.GetComponentsInChildren<InventoryItem>(true).Select(e => $"{e.name} {e.GetComponent<RectTransform>().anchorMax} {(e.gameObject.activeSelf ? "shown" : "hidden")}"))}]";
     }
 

@@ -144,9 +144,10 @@ namespace UnityEngine {
             }
             foreach (var a in colliders) {
                 foreach (var b in colliders.Where(b => b != a && (a.isTrigger || b.isTrigger) && (a.GetComponent<Rigidbody2D>() || b.GetComponent<Rigidbody2D>()))) {
-                    if (a.Overlaps(b) ? touching.Add((a, b)) : touching.Remove((a, b))) {
+                    bool overlapping = a.Overlaps(b);
+                    if (overlapping ? touching.Add((a, b)) : touching.Remove((a, b))) {
                         foreach (var behaviour in a.gameObject.components.OfType<MonoBehaviour>().ToList()) {
-                            Engine.Send(behaviour, a.Overlaps(b) ? "OnTriggerEnter2D" : "OnTriggerExit2D", b);
+                            Engine.Send(behaviour, overlapping ? "OnTriggerEnter2D" : "OnTriggerExit2D", b);
                         }
                     }
                 }
