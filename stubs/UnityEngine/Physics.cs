@@ -124,6 +124,7 @@ namespace UnityEngine {
         /// </summary>
         internal static void Step(float dt) {
             var colliders = Colliders();
+            var grounds = colliders.Where(c => !c.isTrigger && !c.GetComponent<Rigidbody2D>()).ToList();
             foreach (var body in Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b)) {
                 body.velocity = body.velocity + (gravity * body.gravityScale + body.force) * dt;
                 body.force = Vector2.zero;
@@ -133,7 +134,7 @@ namespace UnityEngine {
                 if (!box || box.isTrigger || body.velocity.y > 0) {
                     continue;
                 }
-                foreach (var ground in colliders.Where(c => !c.isTrigger && !c.GetComponent<Rigidbody2D>())) {
+                foreach (var ground in grounds) {
                     float top = ground.transform.position.y + ground.size.y / 2;
                     var now = body.transform.position;
                     if (before.y - box.size.y / 2 >= top - 0.001f && now.y - box.size.y / 2 < top && ground.Gap(now, box.size).x == 0) {
