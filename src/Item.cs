@@ -25,6 +25,9 @@ public class Item : MonoBehaviour {
 
    public void onClick()
     {
+        if (isCollected)
+            return;
+        isCollected = true;
         inventory.addItem(item);
     }
 }

@@ -26,17 +26,11 @@ public class PlayerController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Keyboard jumps are read in Update because GetKeyDown is only true for one rendered
-        // frame, which FixedUpdate can miss.
+        // Keyboard jumps and touches are read in Update because GetKeyDown and a touch's Began
+        // and Ended phases last one rendered frame, which FixedUpdate can miss.
         if (jumpable && Input.GetKeyDown(KeyCode.Space))
             rb.AddForce(new Vector2(0, JumpForce));
-    }
 
-    private void FixedUpdate()
-    {
-        // Grounded when any collider on whatIsGround overlaps a 0.2-radius circle at groungCheck.
-        jumpable = Physics2D.OverlapCircle(groungCheck.position, groundRadius, whatIsGround);
-        
         if (Input.touchCount > 0)
         {
           Touch touch = Input.touches[0];
@@ -72,15 +66,21 @@ public class PlayerController : MonoBehaviour {
           moveX = 0;
           jump = 0;
         }
+    }
 
+    private void FixedUpdate()
+    {
+        // Grounded when any collider on whatIsGround overlaps a 0.2-radius circle at groungCheck.
+        jumpable = Physics2D.OverlapCircle(groungCheck.position, groundRadius, whatIsGround);
+        
         if (jump > 0 && jumpable)
         {
             rb.velocity = new Vector2(moveX * Speed, JumpForce);
             animator.SetBool("Grounded", false);
         }
-        else if (!jumpable)
+        else
         {
-            animator.SetBool("Grounded", true);
+            animator.SetBool("Grounded", jumpable);
         }
         animator.SetFloat("Speed", Mathf.Abs(moveX));
         // Always overwrites horizontal velocity, keeping the y from any jump or gravity.

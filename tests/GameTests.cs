@@ -70,20 +70,24 @@ public class GameTests {
     [Fact]
     public void TouchInRightQuarterWalksRightAndLeftQuarterTurns() {
         game.Do("touch 700 300 Began");
-        game.Do("run 10");
+        game.Do("run 11");
         Assert.InRange(game.player.transform.position.x, 1, 1.2f);
         Assert.Equal(1, game.player.GetComponent<Animator>().GetFloat("Speed"));
         game.Do("touch 50 300 Moved");
+        game.Do("run 1");
         Assert.Equal(-5, PlayerBody.velocity.x);
         Assert.True(game.player.transform.localScale.x < 0);
     }
 
     [Fact]
     public void SpaceJumpsOnlyWhenGrounded() {
+        var animator = game.player.GetComponent<Animator>();
+        Assert.True(animator.GetBool("Grounded"));
         game.Do("key space");
         game.Do("run 10");
         float rising = PlayerBody.velocity.y;
         Assert.True(rising > 3);
+        Assert.False(animator.GetBool("Grounded"));
         game.Do("key space");
         game.Do("run 1");
         Assert.True(PlayerBody.velocity.y < rising);
@@ -94,6 +98,7 @@ public class GameTests {
         game.Do("touch 400 100 Began");
         Assert.Equal(0, PlayerBody.velocity.y);
         game.Do("touch 400 300 Ended");
+        game.Do("run 1");
         Assert.True(PlayerBody.velocity.y > 100);
     }
 
