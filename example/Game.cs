@@ -54,9 +54,9 @@ public class Game {
         track = Make("track", 0, 5).AddComponent<TrackFollowerBrain>();
 
         tv = Make("tv", 8, 0.5f);
-        var screen = tv.AddComponent<Collider2D>();
-        screen.size = new Vector2(2, 2);
-        screen.isTrigger = true;
+        var trigger = tv.AddComponent<Collider2D>();
+        trigger.size = new Vector2(2, 2);
+        trigger.isTrigger = true;
         tv.AddComponent<Animator>();
         ui = Make("tvui", 8, 2);
         var tvController = tv.AddComponent<TvController>();

@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job through the example's scene, as the host joins the scripts.
+/// The game's features, played through the example's scene as the host joins the scripts.
 /// </summary>
 public class GameTests {
     readonly Game game = new Game();
